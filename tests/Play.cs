@@ -1,0 +1,18 @@
+using System;
+using System.IO;
+using UnityEngine.SceneManagement;
+
+// Opens a scene of the example's, as the program does, and keeps what the scripts print.
+static class Play
+{
+	public static StringWriter Output = new StringWriter();
+
+	public static void Open(string scene)
+	{
+		Output = new StringWriter();
+		Console.SetOut(Output);
+		Program.Open(scene);
+	}
+
+	public static void Frame() => SceneManager.RunFrame(0.05f);
+}

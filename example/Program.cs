@@ -152,7 +152,7 @@ public static class Program
 			Console.WriteLine(g.name + " at " + g.transform.position + (g.GetComponent<MoveTask>().control ? ", under control" : "")
 				+ ", cubes " + string.Join(" ", g.transform.Cast<Transform>().Select(c => c.position)));
 		if (loader)
-			Console.WriteLine("Control buttons: " + string.Join(", ", SceneManager.objects.Where(g => g.tag != "Untagged" && g.tag.ToLower() == g.tag && g.activeSelf).Select(g => g.tag)));
+			Console.WriteLine("Control buttons: " + string.Join(", ", SceneManager.objects.Where(g => new[] { "vertical", "horizontal", "rotate" }.Contains(g.tag) && g.activeSelf).Select(g => g.tag)));
 		Console.WriteLine("Active cells: " + string.Join(" ", SceneManager.objects.Where(g => g.GetComponent<Grid>()?.active == true).Select(g => g.transform.position)));
 	}
 }

@@ -24,6 +24,8 @@ public class GridSceneTests
 		Assert.Equal("(-0.55, 0, -0.55)", GameObject.Find("1. Parent").transform.position.ToString());
 		Assert.Equal(new[] { "(-0.55, 0, -0.55)", "(0.55, 0, -0.55)" }, Cubes("1. Parent"));
 		Assert.Equal(new[] { "(1.65, 0, 1.65)", "(1.65, 1.1, 1.65)" }, Cubes("2. Parent"));
+		BoxCollider collider = GameObject.Find("2. Parent").GetComponent<BoxCollider>();
+		Assert.Equal("(0, 0.55, 0) (1, 2.1, 1)", collider.center + " " + collider.size);
 		Material cube = GameObject.Find("2. Parent").transform.FindChild("1.1 cube").GetComponent<Renderer>().material;
 		Assert.Equal(loader.hexToColor("0000FF"), cube.GetColor("_ColorLow"));
 		Assert.Equal(loader.hexToColor("000080"), cube.GetColor("_ColorY"));

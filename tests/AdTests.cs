@@ -1,4 +1,3 @@
-using System.Linq;
 using GoogleMobileAds.Android;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -6,9 +5,6 @@ using Xunit;
 
 public class AdTests
 {
-	static string[] Printed(string ad) =>
-		Play.Output.ToString().Split('\n').Where(l => l.StartsWith(ad)).Select(l => l.Trim()).ToArray();
-
 	[Fact]
 	public void TheBannerShowsAtTheBottomHidesShowsAndGoesWithItsScene()
 	{
@@ -16,7 +12,7 @@ public class AdTests
 		Program.Tap("AdManager.Hide");
 		Program.Tap("AdManager.Show");
 		Program.Tap("MenuManager.enterGame");
-		Assert.Equal(new[] { "Banner loaded", "Banner shown at Bottom", "Banner hidden", "Banner shown at Bottom", "Banner destroyed" }, Printed("Banner"));
+		Assert.Equal(new[] { "Banner loaded", "Banner shown at Bottom", "Banner hidden", "Banner shown at Bottom", "Banner destroyed" }, Play.Printed("Banner"));
 	}
 
 	[Fact]
@@ -25,7 +21,7 @@ public class AdTests
 		Play.Open("Scenes/Grid");
 		GameObject.Find("Interstitial").SendMessage("Start");
 		Program.Tap("ReklamInterstitial.Goster");
-		Assert.Equal(new[] { "Interstitial loaded", "Interstitial destroyed", "Interstitial loaded", "Interstitial shown" }, Printed("Interstitial"));
+		Assert.Equal(new[] { "Interstitial loaded", "Interstitial destroyed", "Interstitial loaded", "Interstitial shown" }, Play.Printed("Interstitial"));
 	}
 
 	public class JavaPurchase

@@ -102,6 +102,6 @@ public class GridSceneTests
 		MenuManager.soundStatus = false;
 		cube.SendMessage("OnTriggerEnter", wall.GetComponent<BoxCollider>());
 		MenuManager.soundStatus = true;
-		Assert.Equal(new[] { "Playing wall", "Playing box" }, Play.Output.ToString().Split('\n').Where(l => l.StartsWith("Playing")).Select(l => l.Trim()));
+		Assert.Equal(new[] { "Playing wall", "Playing box" }, Play.Printed("Playing"));
 	}
 }

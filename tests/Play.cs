@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 // Opens a scene of the example's, as the program does, and keeps what the scripts print.
@@ -15,4 +16,8 @@ static class Play
 	}
 
 	public static void Frame() => SceneManager.RunFrame(0.05f);
+
+	// The printed lines that start with prefix.
+	public static string[] Printed(string prefix) =>
+		Output.ToString().Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Trim()).ToArray();
 }

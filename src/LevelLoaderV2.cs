@@ -127,16 +127,16 @@ public class LevelLoaderV2 : MonoBehaviour {
 		}
 		// İstenilen Levelin Datasını yüklüyoruz.. Önce hayali bir sınıfa
 		bool flag = false;
-		// The search only confirms that some entry has this id; the data is then read at array
-		// position currentIndex, so ids must match array positions.
+		// The data is read from the entry whose id matches, wherever it stands in the array.
+		int index = 0;
 		for(int i=0;i<levelsData.Count;i++){
 			if(levelsData[i] ["id"].AsInt == this.currentIndex){
 				flag = true;
+				index = i;
 			}
 		}
 
 		if(flag){
-			int index = this.currentIndex;
 			Level preLevel = new Level();
 			preLevel.code = levelsData [index] ["code"];
 			preLevel.name = levelsData [index] ["name"];

@@ -112,11 +112,11 @@ public class MenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resets to the first or second panel, but levelNow is left as it was, so the next clickNext
-	/// or clickPrev counts from the old page.
+	/// Resets to the first or second panel and sets levelNow to match, so paging counts from it.
 	/// </summary>
 	public void toggleLevels(bool f){
 		this.first = f;
+		levelNow = first ? 1 : 2;
 		if(first){
 			firstPanel.SetActive(true);
 			secondPanel.SetActive(false);

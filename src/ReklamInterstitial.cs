@@ -29,6 +29,12 @@ public class ReklamInterstitial : MonoBehaviour {
         reklamObjesi.LoadAd(request);
 	}
 
+    void OnDestroy()
+    {
+        // Releases the native interstitial so it does not outlive this object.
+        reklamObjesi.Destroy();
+    }
+
     /// <summary>
     /// Checks once per frame until the ad has loaded, then shows it.
     /// </summary>

@@ -54,6 +54,8 @@ public class MenuTests
 		Assert.True(On("Page 1") && !On("Prev") && !On("Page 2"));
 		menu.toggleLevels(false);
 		Assert.True(On("Page 2") && On("Prev") && !On("Next") && !On("Page 1"));
+		menu.clickPrev();
+		Assert.True(On("Page 1") && !On("Page 3"));
 	}
 
 	[Fact]

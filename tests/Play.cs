@@ -8,8 +8,11 @@ static class Play
 {
 	public static StringWriter Output = new StringWriter();
 
+	// The last test's scene is destroyed first, so what it prints then is not kept.
 	public static void Open(string scene)
 	{
+		SceneManager.objects.ForEach(g => g.SendMessage("OnDestroy"));
+		SceneManager.objects.Clear();
 		Output = new StringWriter();
 		Console.SetOut(Output);
 		Program.Open(scene);

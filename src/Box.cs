@@ -23,8 +23,8 @@ public class Box : MonoBehaviour
         // stays active.
         for (int i = 0; i < list.Count; i++)
         {
-            GameObject tempy = (GameObject)list[i];
-            tempy.GetComponent<Grid>().active = false;
+            GameObject grid = (GameObject)list[i];
+            grid.GetComponent<Grid>().active = false;
             list.RemoveAt(i);
         }
 
@@ -39,8 +39,8 @@ public class Box : MonoBehaviour
             {
                 temp = Hit.collider.gameObject;
                 GameObject grid = Hit.collider.gameObject;
-                Grid myString = grid.GetComponent<Grid>();
-                myString.active = true;
+                Grid cell = grid.GetComponent<Grid>();
+                cell.active = true;
                 Debug.DrawLine(ray.origin, Hit.point, Color.red);
                 list.Add(grid);
             }
@@ -53,8 +53,8 @@ public class Box : MonoBehaviour
         {
             Transform parent = this.transform.parent;
             // The parent must carry a MoveTask; walls and boxes both end its move.
-            MoveTask coll = parent.GetComponent<MoveTask>();
-            coll.setCollision();
+            MoveTask task = parent.GetComponent<MoveTask>();
+            task.setCollision();
             // The collision is recorded before the sound, so a failing sound cannot skip it.
             try
             {
@@ -68,8 +68,8 @@ public class Box : MonoBehaviour
         if (other.tag == "Box")
         {
             Transform parent = this.transform.parent;
-            MoveTask coll = parent.GetComponent<MoveTask>();
-            coll.setCollision();
+            MoveTask task = parent.GetComponent<MoveTask>();
+            task.setCollision();
             try
             {
                 soundManager.PlaySound("box");

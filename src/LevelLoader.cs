@@ -23,34 +23,34 @@ public class LevelLoader : MonoBehaviour {
 		SimpleJSON.JSONArray results = parsed ["levels"].AsArray;
 		for(int i=0;i<results.Count;i++){
 			Level level =  new Level(results[i]["name"].Value,results[i]["number"].AsInt,manager);
-			SimpleJSON.JSONArray box1 = results[i]["box1"].AsArray;
-			SimpleJSON.JSONArray box2 = results[i]["box2"].AsArray;
+			SimpleJSON.JSONArray box1Data = results[i]["box1"].AsArray;
+			SimpleJSON.JSONArray box2Data = results[i]["box2"].AsArray;
 			SimpleJSON.JSONArray solution = results [i]["solution"].AsArray;
 
 			// With an even grid count, cells sit half a step off the origin; half a cell plus half
 			// a margin recentres them. Example: margin 0.1 gives 0.55.
 			if (manager.gridCount % 2 == 0) {
-				float addeFloat = 0.5f + manager.gridMargin/2f ;
+				float addedFloat = 0.5f + manager.gridMargin/2f ;
 				// A grid coordinate n maps to n + n*margin, so with margin 0.1, x = 2 lands at 2.2
 				// (plus 0.55 on an even grid). y gets no margin scaling here.
-				level.box1Center = new Vector3 (results [i] ["box1_parent"] ["x"].AsInt + results [i] ["box1_parent"] ["x"].AsInt*manager.gridMargin+addeFloat, 
+				level.box1Center = new Vector3 (results [i] ["box1_parent"] ["x"].AsInt + results [i] ["box1_parent"] ["x"].AsInt*manager.gridMargin+addedFloat, 
 					results [i] ["box1_parent"] ["y"].AsInt,
-					results [i] ["box1_parent"] ["z"].AsInt + results [i] ["box1_parent"] ["z"].AsInt*manager.gridMargin+addeFloat);
-				level.box2Center  = new Vector3(results [i] ["box2_parent"] ["x"].AsInt + results [i] ["box2_parent"] ["x"].AsInt*manager.gridMargin+addeFloat,
+					results [i] ["box1_parent"] ["z"].AsInt + results [i] ["box1_parent"] ["z"].AsInt*manager.gridMargin+addedFloat);
+				level.box2Center  = new Vector3(results [i] ["box2_parent"] ["x"].AsInt + results [i] ["box2_parent"] ["x"].AsInt*manager.gridMargin+addedFloat,
 					results[i]["box2_parent"]["y"].AsInt,
-					results [i] ["box2_parent"] ["z"].AsInt + results [i] ["box2_parent"] ["z"].AsInt*manager.gridMargin + addeFloat);
+					results [i] ["box2_parent"] ["z"].AsInt + results [i] ["box2_parent"] ["z"].AsInt*manager.gridMargin + addedFloat);
 			} else {
 				level.box1Center = new Vector3 (results [i] ["box1_parent"] ["x"].AsInt+ results [i] ["box1_parent"] ["x"].AsInt*manager.gridMargin , results [i] ["box1_parent"] ["y"].AsInt, results [i] ["box1_parent"] ["z"].AsInt+ results [i] ["box1_parent"] ["z"].AsInt*manager.gridMargin);
 				level.box2Center  = new Vector3(results [i] ["box2_parent"] ["x"].AsInt+ results [i] ["box2_parent"] ["x"].AsInt*manager.gridMargin, results[i]["box2_parent"]["y"].AsInt, results [i] ["box2_parent"] ["z"].AsInt+ results [i] ["box2_parent"] ["z"].AsInt*manager.gridMargin);
 			}
 
 
-			for(int j=0;j<box1.Count;j++){
-				level.setBox1(box1[j]["x"].AsInt,box1[j]["y"].AsInt,box1[j]["z"].AsInt);
+			for(int j=0;j<box1Data.Count;j++){
+				level.setBox1(box1Data[j]["x"].AsInt,box1Data[j]["y"].AsInt,box1Data[j]["z"].AsInt);
 			}
 
-			for(int j=0;j<box2.Count;j++){
-				level.setBox2(box2[j]["x"].AsInt,box2[j]["y"].AsInt,box2[j]["z"].AsInt);
+			for(int j=0;j<box2Data.Count;j++){
+				level.setBox2(box2Data[j]["x"].AsInt,box2Data[j]["y"].AsInt,box2Data[j]["z"].AsInt);
 			}
 
 			for(int j=0;j<solution.Count;j++){
@@ -65,22 +65,22 @@ public class LevelLoader : MonoBehaviour {
 			// levelIndex is used as a position in the list, not as the JSON "number" field, and
 			// must be below the number of loaded levels.
 			Level nowLevel = (Level)levels [levelIndex];
-			ArrayList boxes = nowLevel.box1;
+			ArrayList boxes1 = nowLevel.box1;
 			Vector3 pos1 = nowLevel.box1Center;
 			GameObject par1 = Instantiate (parent, pos1, Quaternion.identity) as GameObject;
 			Vector3 pos2 = nowLevel.box2Center;
 			GameObject par2 = Instantiate (parent, pos2, Quaternion.identity) as GameObject;
-			for (int i = 0; i < boxes.Count; i++) {
+			for (int i = 0; i < boxes1.Count; i++) {
 				// Children are spawned relative to the parent, then parented, so their local
 				// offsets equal the stored box offsets.
-				Vector3 c1 = par1.transform.position + (Vector3)boxes [i];
+				Vector3 c1 = par1.transform.position + (Vector3)boxes1 [i];
 				GameObject g1 = Instantiate (box1, c1, Quaternion.identity) as GameObject;
 				g1.transform.SetParent(par1.transform);
 			}
 
-			ArrayList res2 = nowLevel.box2;
-			for (int i = 0; i < res2.Count; i++) {
-				Vector3 c2 = par2.transform.position + (Vector3)res2 [i];
+			ArrayList boxes2 = nowLevel.box2;
+			for (int i = 0; i < boxes2.Count; i++) {
+				Vector3 c2 = par2.transform.position + (Vector3)boxes2 [i];
 				GameObject g2 = Instantiate (box2, c2, Quaternion.identity) as GameObject;
 				g2.transform.SetParent(par2.transform);
 			}

@@ -126,17 +126,17 @@ public class LevelLoaderV2 : MonoBehaviour {
 			throw new System.Exception("Çözüm nesnesi yüklenemedi. Resources/solution içerisinde yüklenmeye çalışan [" + (_index+1)+"] kaynağını kontrol edin !");
 		}
 		// İstenilen Levelin Datasını yüklüyoruz.. Önce hayali bir sınıfa
-		bool flag = false;
+		bool found = false;
 		// The data is read from the entry whose id matches, wherever it stands in the array.
 		int index = 0;
 		for(int i=0;i<levelsData.Count;i++){
 			if(levelsData[i] ["id"].AsInt == this.currentIndex){
-				flag = true;
+				found = true;
 				index = i;
 			}
 		}
 
-		if(flag){
+		if(found){
 			Level preLevel = new Level();
 			preLevel.code = levelsData [index] ["code"];
 			preLevel.name = levelsData [index] ["name"];
@@ -185,10 +185,10 @@ public class LevelLoaderV2 : MonoBehaviour {
 			// Setup background color!
 			int color_index = this.currentIndex % 10;
 			if(color_index < bgColors.Count){
-				BGColor sbgColor = (BGColor)bgColors[color_index];
+				BGColor bgColor = (BGColor)bgColors[color_index];
 				GameObject bg = GameObject.Find("BG");
-				bg.GetComponent<Renderer>().material.SetColor("_Color",sbgColor.topColor);
-				bg.GetComponent<Renderer>().material.SetColor("_Color2",sbgColor.bottomColor);
+				bg.GetComponent<Renderer>().material.SetColor("_Color",bgColor.topColor);
+				bg.GetComponent<Renderer>().material.SetColor("_Color2",bgColor.bottomColor);
 			} else {
 				print("İstenilen renk datası yüklenemedi. Default renkler kullanılıyor.");
 			}
@@ -302,9 +302,8 @@ public class LevelLoaderV2 : MonoBehaviour {
 
 		GameObject preview = GameObject.Find("CubePreview");
 		Image img = preview.GetComponent<Image>();
-		Color tempColor = c;
-		tempColor.a = 190f/255f;
-		img.color = tempColor;
+		c.a = 190f/255f;
+		img.color = c;
 	}
 
 	/// <summary>
@@ -326,13 +325,11 @@ public class LevelLoaderV2 : MonoBehaviour {
 
 	public float ConvertParentPosition(float def){
 		float addedFloat= 0f;
-		float newFloat = 0f;
 		if (manager.gridCount % 2 == 0) {
 			addedFloat = 0.5f + manager.gridMargin/2f ;
 		} 
 		// Example: grid cell 2 with margin 0.1 on an even grid maps to 2 + 0.2 + 0.55 = 2.75.
-		newFloat = def + (def*manager.gridMargin) + addedFloat;
-		return newFloat;
+		return def + (def*manager.gridMargin) + addedFloat;
 	}
 	public Vector3 ConvertBoxPosition(float x,float y, float z){
 		Vector3 newPos = new Vector3 (x, y, z);
